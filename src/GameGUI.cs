@@ -263,17 +263,17 @@ public class GameGUI : MonoBehaviour {
 	   
        }
 	   
-        // This block runs on every OnGUI call while the level is complete. The unlock check must
-        // therefore be idempotent, and the coin award is guarded by isads.
-        if (levelCompleted && !isCrashed)
+        // This block runs on every OnGUI call while the level is complete, even after a crash,
+        // because completion takes priority. The unlock and the coin award are guarded by isads.
+        if (levelCompleted)
                {   
                 Time.timeScale = 0;
                 AudioListener.pause=true;
                 
                 // Unlocking only moves forward, and only while UnlockedLevel is below 8. With
                 // level 3 and UnlockedLevel 2, UnlockedLevel becomes 4. Replaying level 1 leaves
-                // it unchanged.
-                if (PlayerPrefs.GetInt("UnlockedLevel") < PlayerPrefs.GetInt("level") + 1 && PlayerPrefs.GetInt("UnlockedLevel") <8)
+                // it unchanged. isads holds it to once per scene load, before Next raises "level".
+                if (isads && PlayerPrefs.GetInt("UnlockedLevel") < PlayerPrefs.GetInt("level") + 1 && PlayerPrefs.GetInt("UnlockedLevel") <8)
                 {
                     PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("level") + 1);
                     PlayerPrefs.Save();
