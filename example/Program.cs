@@ -99,14 +99,7 @@ public static class Host
     // of what Repaint drew, then the requested scene load, which it returns (null where none).
     public static object Frame((float x, float y)? click = null)
     {
-        try
-        {
-            MonoBehaviour.RunDueInvokes();
-        }
-        catch (Exception e)
-        {
-            Console.WriteLine(e);
-        }
+        Guarded(MonoBehaviour.RunDueInvokes);
         GUI.click = click;
         Send(gui, "OnGUI");
         GUI.click = null;
@@ -154,12 +147,17 @@ public static class Host
         return zone.transform;
     }
 
-    // Sends a message; an exception from the script is printed, as Unity's console shows it.
     public static void Send(GameObject target, string message, object value = null)
+    {
+        Guarded(() => target.SendMessage(message, value));
+    }
+
+    // An exception from a script is printed, as Unity's console shows it, and the run goes on.
+    static void Guarded(Action action)
     {
         try
         {
-            target.SendMessage(message, value);
+            action();
         }
         catch (Exception e)
         {
