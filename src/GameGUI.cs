@@ -347,9 +347,9 @@ public class GameGUI : MonoBehaviour {
 
             if (GUI.Button(new Rect(Screen.width * 0.4f, Screen.height * 0.48f, Screen.width * 0.19f, Screen.height * 0.15f), string.Empty, RestartButtonStyle))
             {
-                // Invoke runs on this component. Loading a new scene right after it destroys the
-                // component, so the delayed call may never fire.
-                Invoke("delay", 1.0F);
+                // delay is called before the reload, as the new scene destroys this component
+                // and would drop a pending Invoke on it.
+                delay();
                 Application.LoadLevel(Application.loadedLevelName);
             }
 
@@ -387,7 +387,7 @@ public class GameGUI : MonoBehaviour {
             GUI.DrawTexture(new Rect(0, 0, (int)(Screen.width * 1), (int)(Screen.height * 1)), levelfailedtxture);
             if (GUI.Button(new Rect(Screen.width * 0.275f, Screen.height * 0.48f, Screen.width * 0.19f, Screen.height * 0.15f), string.Empty, RestartButtonStyle))
             {
-                Invoke("delay", 1.0F);
+                delay();
                 Application.LoadLevel(Application.loadedLevelName);
             }
             if (GUI.Button(new Rect(Screen.width * 0.525f, Screen.height * 0.48f, Screen.width * 0.19f, Screen.height * 0.15f), string.Empty, LevelsButtonStyle))
@@ -405,7 +405,7 @@ public class GameGUI : MonoBehaviour {
             GUI.DrawTexture(new Rect(0, 0, (int)(Screen.width * 1), (int)(Screen.height * 1)), levelfailedtxture);
             if (GUI.Button(new Rect(Screen.width * 0.275f, Screen.height * 0.48f, Screen.width * 0.19f, Screen.height * 0.15f), string.Empty, RestartButtonStyle))
             {
-                Invoke("delay", 1.0F);
+                delay();
                 Application.LoadLevel(Application.loadedLevelName);
             }
 

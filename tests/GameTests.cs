@@ -161,6 +161,8 @@ public class GameTests : IDisposable
 
         Assert.Equal("Gameplay", Host.Frame((600, 600)));
         Assert.Equal(1, Time.timeScale);
+        Host.Wait(1);
+        Assert.True(Rewarded.show);
         GameGUI.instance.Crashed();
         Assert.Equal(0, Host.Frame((1100, 600)));
     }
