@@ -86,7 +86,7 @@ public class GameGUI : MonoBehaviour {
         Chances = 5;
         // The font size scales with screen width. A 1920-pixel-wide screen gives (int)(1920 *
         // 0.018) = 34.
-        labels.fontSize = ((int)(Screen.width * (0.018f)));
+        labels.fontSize = (int)(Screen.width * 0.018f);
         labels.normal.textColor = Color.white;        
         horn = Resources.Load("sound/horn") as AudioClip;
         breaksound = Resources.Load("sound/breaksound") as AudioClip;
@@ -244,7 +244,7 @@ public class GameGUI : MonoBehaviour {
         {
             // startTime is reused as elapsed seconds since level load plus one. It freezes once
             // the level ends, the car crashes or the game pauses, so the shown time stops too.
-            startTime = (float)(double)Time.timeSinceLevelLoad+1.0F;
+            startTime = Time.timeSinceLevelLoad+1.0F;
                
         }
 
@@ -337,7 +337,7 @@ public class GameGUI : MonoBehaviour {
             AdsManager.Instance.ShowUnityAddAndAdmob();
             AdsManager.Instance.HideBanner();
             RCCCarControllerV2.showMobileControllerChangerButtons = false;
-            GUI.DrawTexture(new Rect(0, 0,(int) (Screen.width * 1), (int)( Screen.height * 1)), levelCompleted_texture);
+            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), levelCompleted_texture);
             if (GUI.Button(new Rect(Screen.width * 0.625f, Screen.height * 0.48f, Screen.width * 0.19f, Screen.height * 0.15f), string.Empty, LevelsButtonStyle))
             {
                 // Scene index 0 is the destination for every "levels" button and for finishing the
@@ -384,7 +384,7 @@ public class GameGUI : MonoBehaviour {
             AdsManager.Instance.HideBanner();
             AdsManager.Instance.ShowInterstitial();
             RCCCarControllerV2.showMobileControllerChangerButtons = false;
-            GUI.DrawTexture(new Rect(0, 0, (int)(Screen.width * 1), (int)(Screen.height * 1)), levelfailedtxture);
+            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), levelfailedtxture);
             if (GUI.Button(new Rect(Screen.width * 0.275f, Screen.height * 0.48f, Screen.width * 0.19f, Screen.height * 0.15f), string.Empty, RestartButtonStyle))
             {
                 delay();
@@ -402,7 +402,7 @@ public class GameGUI : MonoBehaviour {
             AdsManager.Instance.HideBanner();
             AdsManager.Instance.ShowInterstitial();
             RCCCarControllerV2.showMobileControllerChangerButtons = false;
-            GUI.DrawTexture(new Rect(0, 0, (int)(Screen.width * 1), (int)(Screen.height * 1)), levelfailedtxture);
+            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), levelfailedtxture);
             if (GUI.Button(new Rect(Screen.width * 0.275f, Screen.height * 0.48f, Screen.width * 0.19f, Screen.height * 0.15f), string.Empty, RestartButtonStyle))
             {
                 delay();
@@ -418,7 +418,7 @@ public class GameGUI : MonoBehaviour {
 		else if (dialog == eDialogs.Paused)
 		{
             RCCCarControllerV2.showMobileControllerChangerButtons = false;
-			GUI.DrawTexture(new Rect(0,0,(int) (Screen.width * 1), (int)( Screen.height * 1)), LevelPausedTexture);
+			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), LevelPausedTexture);
             // Resume restores timeScale and audio, which the pause branch zeroes each frame.
             // Clearing isPaused stops that branch from pausing again.
             if (GUI.Button(new Rect(Screen.width * 0.175f, Screen.height * 0.48f, Screen.width * 0.19f, Screen.height * 0.15f), string.Empty, ResumeButtonStyle))
