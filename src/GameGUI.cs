@@ -355,26 +355,21 @@ public class GameGUI : MonoBehaviour {
 
                 if (GUI.Button(new Rect(Screen.width * 0.175f, Screen.height * 0.48f, Screen.width * 0.19f, Screen.height * 0.15f), string.Empty, NextButtonStyle))
                 {
-                        // nextlvl is fixed at 1, so the branch below always runs.
-                        int nextlvl =1;
-                        unlevel = (nextlvl != 0);
-                        if (nextlvl != 0)
+                        unlevel = true;
+                        // Level 8 is the highest. Below it the level counter is advanced and
+                        // the current scene is reloaded, so the same scene must read "level"
+                        // to set itself up.
+                        if (PlayerPrefs.GetInt("level") < 8)
                         {
-                            // Level 8 is the highest. Below it the level counter is advanced and
-                            // the current scene is reloaded, so the same scene must read "level"
-                            // to set itself up.
-                            if (PlayerPrefs.GetInt("level") < 8)
-                            {
-                                PlayerPrefs.SetInt("level", PlayerPrefs.GetInt("level") + 1);
-                                PlayerPrefs.Save();
-                                unlevel = false;
-                                // Next reloads the same scene index, not the following one.
-                                Application.LoadLevel(Application.loadedLevel);
-                            }
-                            else
-                            {
-                                Application.LoadLevel(0);
-                            }
+                            PlayerPrefs.SetInt("level", PlayerPrefs.GetInt("level") + 1);
+                            PlayerPrefs.Save();
+                            unlevel = false;
+                            // Next reloads the same scene index, not the following one.
+                            Application.LoadLevel(Application.loadedLevel);
+                        }
+                        else
+                        {
+                            Application.LoadLevel(0);
                         }
                    
                 }
