@@ -46,11 +46,11 @@ public class GameGUI : MonoBehaviour {
         Resapawn
     }
 	bool isPaused;
-    double startTime;
-    double Etimer;
+    double elapsedTime;
+    double remainingTime;
     public static bool unlevel = false;
     Texture2D levelCompleted_texture; 
-    Texture2D levelfailedtxture;   
+    Texture2D levelFailedTexture;   
     Texture2D LevelPausedTexture;    
     Texture2D RespawnDialogTexture;
     public GUIStyle LevelsButtonStyle;
@@ -66,8 +66,8 @@ public class GameGUI : MonoBehaviour {
     // Awake is called when the script instance is being loaded.
     void Awake()
     {
-        // This only seeds startTime. DialogGUI overwrites it every GUI pass while play is running.
-        startTime = Time.time;
+        // This only seeds elapsedTime. DialogGUI overwrites it every GUI pass while play is running.
+        elapsedTime = Time.time;
         levelCompleted=false;
         isPaused=false;
         isCrashed=false;
@@ -128,7 +128,7 @@ public class GameGUI : MonoBehaviour {
         Horn.active.background = Resources.Load("gameplay/Horn-Hover") as Texture2D;
 
        levelCompleted_texture = Resources.Load("gameplay/level-cmplted-frame") as Texture2D;  
-       levelfailedtxture = Resources.Load("gameplay/failed-frame") as Texture2D;
+       levelFailedTexture = Resources.Load("gameplay/failed-frame") as Texture2D;
 		LevelPausedTexture = Resources.Load("gameplay/pause-menu-frame") as Texture2D;
         RespawnDialogTexture = Resources.Load("gameplay/Respawn-frame") as Texture2D;
 
@@ -185,9 +185,10 @@ public class GameGUI : MonoBehaviour {
     }
 	void OnGUI()        
 	{
-        // Etimer is only written here, so the countdown shown lags startTime by one OnGUI pass.
-        // With timeDuration 300 and startTime 42.5, the label shows (int)257.5 = 257 seconds.
-        Etimer = timeDuration - startTime;
+        // remainingTime is only written here, so the countdown shown lags elapsedTime by one
+        // OnGUI pass. With timeDuration 300 and elapsedTime 42.5, the label shows (int)257.5 =
+        // 257 seconds.
+        remainingTime = timeDuration - elapsedTime;
         GameplayGui();
         DialogGUI();
 
@@ -242,19 +243,19 @@ public class GameGUI : MonoBehaviour {
     {
         if (!levelCompleted && !isCrashed && !isPaused)
         {
-            // startTime is reused as elapsed seconds since level load plus one. It freezes once
+            // elapsedTime holds the seconds since level load plus one. It freezes once
             // the level ends, the car crashes or the game pauses, so the shown time stops too.
-            startTime = Time.timeSinceLevelLoad+1.0F;
+            elapsedTime = Time.timeSinceLevelLoad+1.0F;
                
         }
 
        // Once elapsed time reaches timeDuration, running out of time is handled as a crash. The
        // Crashed dialog is shown, so eDialogs.TimeOver is never passed to ShowDialog here.
-       if (startTime < timeDuration)
+       if (elapsedTime < timeDuration)
        {
           
             GUI.Box(new Rect(0.025f * Screen.width,0.275f * Screen.height, 0.2f * Screen.width, 0.022f * Screen.height), "Chances:  " + Chances, labels);
-            GUI.Box(new Rect(0.025f * Screen.width, 0.19f * Screen.height, 0.2f * Screen.width, 0.022f * Screen.height), "Time:  " + TimerFormat.FormatTime((int)Etimer), labels);
+            GUI.Box(new Rect(0.025f * Screen.width, 0.19f * Screen.height, 0.2f * Screen.width, 0.022f * Screen.height), "Time:  " + TimerFormat.FormatTime((int)remainingTime), labels);
 
        }
        else
@@ -379,7 +380,7 @@ public class GameGUI : MonoBehaviour {
             AdsManager.Instance.HideBanner();
             AdsManager.Instance.ShowInterstitial();
             RCCCarControllerV2.showMobileControllerChangerButtons = false;
-            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), levelfailedtxture);
+            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), levelFailedTexture);
             if (GUI.Button(new Rect(Screen.width * 0.275f, Screen.height * 0.48f, Screen.width * 0.19f, Screen.height * 0.15f), string.Empty, RestartButtonStyle))
             {
                 delay();
@@ -397,7 +398,7 @@ public class GameGUI : MonoBehaviour {
             AdsManager.Instance.HideBanner();
             AdsManager.Instance.ShowInterstitial();
             RCCCarControllerV2.showMobileControllerChangerButtons = false;
-            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), levelfailedtxture);
+            GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), levelFailedTexture);
             if (GUI.Button(new Rect(Screen.width * 0.275f, Screen.height * 0.48f, Screen.width * 0.19f, Screen.height * 0.15f), string.Empty, RestartButtonStyle))
             {
                 delay();
